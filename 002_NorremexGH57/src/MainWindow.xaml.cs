@@ -54,6 +54,8 @@ namespace Norremex.GH57
             Global.setBinding(this.state, FrameworkElement.ToolTipProperty, Global.Informations, "FwVersion", BindingMode.OneWay, new Converters.ToVersionConverter("V", 3));
             Global.setBinding(this.SwVersion, TextBlock.TextProperty, Global.Informations, "SwVersion", BindingMode.OneWay, new Converters.ToVersionConverter("Version ", 3));
             Global.setBinding(this.frmContent, ContentControl.ContentProperty, Global.Config, "Main_PageNo", BindingMode.OneWay, new Converters.SwitchConverter(content_page));
+            Global.setBinding(this.SearchingPanel, VisibilityProperty, Global.Config, "SearchingPanelVisibility", BindingMode.OneWay);
+            Global.setBinding(this.state, VisibilityProperty, Global.Config, "FwVersionPanelVisibility", BindingMode.OneWay);
             
             SearchDeviceTimer = new DispatcherTimer();
             SearchDeviceTimer.Interval = new TimeSpan(0, 0, 0, 0, 1000); //1s

@@ -152,6 +152,15 @@ namespace Norremex
 			return FileRecoveryState.RecoverySuccess;
 		}
 
+		/// <summary>
+		/// Codes of the pages whose items carry them as their first matrix byte (Informations).
+		/// </summary>
+		public static class Page
+		{
+			public const byte Param_Page3 = 10;
+			public const byte Setup_Page8 = 13;
+		}
+
 		public static CulturesHelper CulturesHelper = null;
 
 		public static XmlDataProvider xmlDocument = null;

@@ -10,6 +10,8 @@ namespace Norremex.GH57.Pages{
             InitializeComponent();
             // The reset button is enabled only while the device is connected.
             Global.setBinding( btnResetBTPW, IsEnabledProperty, Global.Config, "OnConnected", BindingMode.OneWay );
+            Global.setBinding( btnParam, IsEnabledProperty, Global.Config, "btnParameterIsEnabled", BindingMode.OneWay );
+            Global.setBinding( btnSetup, IsEnabledProperty, Global.Config, "btnSettingIsEnabled", BindingMode.OneWay );
         }
         
         // Event handler

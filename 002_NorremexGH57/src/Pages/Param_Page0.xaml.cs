@@ -7,7 +7,6 @@ using Norremex.GH57.Struct;
 using Norremex.Controls;
 using System.Windows.Threading;
 using Norremex.GH57;
-using GH57_Assistant.Windows;
 
 namespace Norremex.GH57.Pages
 {

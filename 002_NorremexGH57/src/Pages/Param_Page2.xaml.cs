@@ -28,6 +28,7 @@ namespace Norremex.GH57.Pages
             Global.setParamSlider(this.Rud_Stop_Gain_B);
             Global.setParamSlider(this.Tail_Pit_Compensation);
             Global.setParamSlider(this.Tail_Cyclic_Compensation);
+            Global.setBinding(this.Heli_Size, ToggleButton.IsCheckedProperty, Global.Informations.GetParamDataProperty(Param.Heli_Size), "UIValue");
             // LockPanel follows OnConnected only when the config is locked; otherwise it is never
             // bound and stays enabled while offline.
             if (Global.Config.Locked)

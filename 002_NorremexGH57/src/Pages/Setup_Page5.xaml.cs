@@ -7,6 +7,7 @@ using Norremex.Controls;
 using Norremex.Communication;
 using Norremex.Converters;
 using Norremex.GH57.Struct;
+using Slider = System.Windows.Controls.Slider;
 
 namespace Norremex.GH57.Pages
 {

@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using Norremex.Converters;
 using Norremex.Controls;
-using Norremex.GH57.Interface;
 using Norremex.GH57.Struct;
 using ListBox = System.Windows.Controls.ListBox;
 using ComboBox = System.Windows.Controls.ComboBox;
@@ -24,6 +23,7 @@ namespace Norremex.GH57.Pages
 
             Global.setSetupListBox(this.Receiver_Type);
             Global.setSetupListBox(this.Fail_Safe_Mode);
+            Global.setBinding(this.ReceiverType2, ComboBox.SelectedValueProperty, Global.Informations.GetSetupDataProperty(global::Norremex.GH57.Struct.Setup.ReceiverType2), "UIValue");
 
             // Receiver_Type's UIValue drives the panel's visibility through ComparedConverter;
             // OneWay, so the panel never writes the value back.

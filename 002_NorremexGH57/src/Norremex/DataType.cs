@@ -1,0 +1,8 @@
+namespace Norremex
+{
+    public enum DataType : byte
+    {
+        ParamData,
+        SetupData
+    }
+}
