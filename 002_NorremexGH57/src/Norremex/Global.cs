@@ -157,8 +157,8 @@ namespace Norremex
 		/// </summary>
 		public static class Page
 		{
-			public const byte Param_Page3 = 10;
-			public const byte Setup_Page8 = 13;
+			public const byte Param_Page3 = Informations.ParamPage3;
+			public const byte Setup_Page8 = Informations.SetupPage8;
 		}
 
 		public static CulturesHelper CulturesHelper = null;

@@ -17,8 +17,11 @@ namespace Norremex.GH57.Struct
         public const byte DeviceID = 57;
 
 
-        private const byte ParamPage3 = 10;
-        private const byte SetupPage8 = 13;
+        /// <summary>
+        /// Codes of the two pages that no other page code names (Global.Page).
+        /// </summary>
+        public const byte ParamPage3 = 10;
+        public const byte SetupPage8 = 13;
 
         private readonly Property[] paramDatas = new Property[Enum.GetValues(typeof(Param)).Length];
         private readonly Property[] setupDatas = new Property[Enum.GetValues(typeof(Setup)).Length];
