@@ -34,7 +34,7 @@ namespace Norremex.Controls
         {
             NumericBox box = (NumericBox)d;
             decimal shown;
-            if (!decimal.TryParse(box.Text, NumberStyles.Number, CultureInfo.InvariantCulture, out shown) || shown != (decimal)e.NewValue)
+            if (!decimal.TryParse(box.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out shown) || shown != (decimal)e.NewValue)
                 box.Text = ((decimal)e.NewValue).ToString(CultureInfo.InvariantCulture);
         }
 
@@ -45,8 +45,8 @@ namespace Norremex.Controls
         {
             base.OnTextChanged(e);
             decimal value;
-            if (!IsKeyboardFocusWithin && decimal.TryParse(Text, NumberStyles.Number, CultureInfo.InvariantCulture, out value))
-                Value = value;
+            if (!IsKeyboardFocusWithin && decimal.TryParse(Text, NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+                SetCurrentValue(ValueProperty, value);
         }
 
         protected override void OnKeyDown(KeyEventArgs e)
@@ -64,11 +64,11 @@ namespace Norremex.Controls
         private void Commit()
         {
             decimal value;
-            if (!decimal.TryParse(Text, NumberStyles.Number, CultureInfo.InvariantCulture, out value))
+            if (!decimal.TryParse(Text, NumberStyles.Float, CultureInfo.InvariantCulture, out value))
                 value = Value;
             value = value < Minimum ? Minimum : value > Maximum ? Maximum : value;
             decimal old = Value;
-            Value = value;
+            SetCurrentValue(ValueProperty, value);
             Text = value.ToString(CultureInfo.InvariantCulture);
             if (value == old) return;
             RaiseEvent(new RoutedEventArgs(ValueChangedEvent));

@@ -87,6 +87,18 @@ namespace Norremex.Controls
             base.OnDecreaseSmall();
             RaiseEvent(new RoutedEventArgs(UserValueChangedEvent));
         }
+
+        protected override void OnMinimizeValue()
+        {
+            base.OnMinimizeValue();
+            RaiseEvent(new RoutedEventArgs(UserValueChangedEvent));
+        }
+
+        protected override void OnMaximizeValue()
+        {
+            base.OnMaximizeValue();
+            RaiseEvent(new RoutedEventArgs(UserValueChangedEvent));
+        }
     }
 
     public class HorizontalSlider : Slider
