@@ -137,6 +137,8 @@ namespace Norremex.GH57.Struct
         public float GetParamDataValue(Param param) { return paramDatas[(int)param].Value; }
         public ushort GetRadioValue(Radio radio) { return radios[(int)radio].Value; }
 
+        public Property[] GetAllParamDataProperty() { return paramDatas; }
+        public Property[] GetAllSetupDataProperty() { return setupDatas; }
         public float[] GetAllParamDataValue() { return GetValues(paramDatas); }
         public float[] GetAllSetupDataValue() { return GetValues(setupDatas); }
         public void SetAllParamDataValue(float[] values) { SetValues(paramDatas, values); }

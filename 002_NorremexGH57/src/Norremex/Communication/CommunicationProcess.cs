@@ -48,7 +48,7 @@ namespace Norremex.Communication
         public bool AskAllParamData()
         {
             Global.Config.btnParameterIsEnabled = false;
-            bool result = AskAll(Command.AskParamData, ParamProperties());
+            bool result = AskAll(Command.AskParamData, Global.Informations.GetAllParamDataProperty());
             Global.Config.btnParameterIsEnabled = true;
             return result;
         }
@@ -56,7 +56,7 @@ namespace Norremex.Communication
         public bool AskAllSetupData()
         {
             Global.Config.btnSettingIsEnabled = false;
-            bool result = AskAll(Command.AskSetupData, SetupProperties());
+            bool result = AskAll(Command.AskSetupData, Global.Informations.GetAllSetupDataProperty());
             Global.Config.btnSettingIsEnabled = true;
             return result;
         }
@@ -73,12 +73,12 @@ namespace Norremex.Communication
 
         public bool? UpdateAllParamData()
         {
-            return Update(Command.UpdateParamData, Records(ParamProperties()));
+            return Update(Command.UpdateParamData, Records(Global.Informations.GetAllParamDataProperty()));
         }
 
         public bool? UpdateAllSetupData()
         {
-            return Update(Command.UpdateSetupData, Records(SetupProperties()));
+            return Update(Command.UpdateSetupData, Records(Global.Informations.GetAllSetupDataProperty()));
         }
 
         public bool? Update(Command command, params byte[] data)
@@ -151,22 +151,6 @@ namespace Norremex.Communication
                 BitConverter.GetBytes(properties[i].Value).CopyTo(data, i * 6 + 2);
             }
             return data;
-        }
-
-        private static Property[] ParamProperties()
-        {
-            Array items = Enum.GetValues(typeof(Param));
-            Property[] properties = new Property[items.Length];
-            for (int i = 0; i < items.Length; ++i) properties[i] = Global.Informations.GetParamDataProperty((Param)items.GetValue(i));
-            return properties;
-        }
-
-        private static Property[] SetupProperties()
-        {
-            Array items = Enum.GetValues(typeof(Setup));
-            Property[] properties = new Property[items.Length];
-            for (int i = 0; i < items.Length; ++i) properties[i] = Global.Informations.GetSetupDataProperty((Setup)items.GetValue(i));
-            return properties;
         }
     }
 }
