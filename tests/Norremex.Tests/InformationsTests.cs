@@ -62,6 +62,20 @@ namespace Norremex.Tests
         }
 
         [Fact]
+        public void A_radio_value_equals_a_property_holding_the_same_number()
+        {
+            Informations informations = new Informations();
+            RadioProperty thr = informations.GetRadioProperty(Radio.Thr);
+            Property gain = informations.GetParamDataProperty(Param.Governor_Gain);
+            thr.Value = 73;
+            gain.Value = 73;
+
+            Assert.True(thr.Equals(gain));
+            gain.Value = 74;
+            Assert.False(thr.Equals(gain));
+        }
+
+        [Fact]
         public void A_file_of_another_device_or_data_type_shows_as_a_wrong_format()
         {
             Assert.NotEqual(0, (int)(FileRecoveryState.UnSupportedDevice & FileRecoveryState.FileFormatFailed));

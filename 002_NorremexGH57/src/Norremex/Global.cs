@@ -48,6 +48,7 @@ namespace Norremex
 			 * Get SHA1 Code, array length of SHA1 is 20
 			 */
 			Byte[] SHA1CodeArray = SHA.ComputeHash(SealedData);
+			SHA.Dispose();
 
 			/*
 			 * Combine
@@ -88,6 +89,7 @@ namespace Norremex
 
 			SHA1 SHA = new SHA1CryptoServiceProvider();
 			Byte[] GeneratedSHA1Code = SHA.ComputeHash(SealedData);
+			SHA.Dispose();
 
 			if (ReceivedSHA1Code.Length != GeneratedSHA1Code.Length)
 				return null;

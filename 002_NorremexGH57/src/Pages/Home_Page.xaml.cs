@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
@@ -55,7 +56,7 @@ namespace Norremex.GH57.Pages{
             
             // convert to 4-byte
             int passwd;
-            if ( !int.TryParse( text, out passwd ) ) {
+            if ( !int.TryParse( text, NumberStyles.None, CultureInfo.InvariantCulture, out passwd ) ) {
                 txtEnterFailed.Visibility = Visibility.Visible;
                 return;
             }

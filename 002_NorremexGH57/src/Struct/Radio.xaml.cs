@@ -89,7 +89,7 @@ namespace Norremex.GH57.Struct
         public bool Equals(Property p)
         {
             if (p == null) return false;
-            return this.Value.Equals(p.Value);
+            return this.Value == p.Value;
         }
 
         public event PropertyChangedEventHandler PropertyChanged;
