@@ -105,9 +105,9 @@ namespace Norremex.GH57.Pages
                 var fileName = dlg.FileName;
 
                 var fileStream = System.IO.File.Create(fileName);
-                var reader = new System.IO.BinaryWriter(fileStream);
-                reader.Write(buffer);
-                reader.Close();
+                var writer = new System.IO.BinaryWriter(fileStream);
+                writer.Write(buffer);
+                writer.Close();
                 fileStream.Close();
 
                 var caption = "";

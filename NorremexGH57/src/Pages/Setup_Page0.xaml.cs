@@ -81,11 +81,11 @@ namespace Norremex.GH57.Pages
             if (dialog.ShowDialog() == true)
             {
                 string FileName = dialog.FileName;
-                FileStream fileName = File.Create(FileName);
-                BinaryWriter binWrite = new BinaryWriter(fileName);
+                FileStream oStream = File.Create(FileName);
+                BinaryWriter binWrite = new BinaryWriter(oStream);
                 binWrite.Write(data);
                 binWrite.Close();
-                fileName.Close();
+                oStream.Close();
                 string Title = "";
                 string Content = Global.xmlDocument.Document.SelectSingleNode("/Lang/App/SaveSuccessTip").InnerText;
                 MessageBox.Show(Content, Title, MessageBoxButton.OK, MessageBoxImage.Information);
