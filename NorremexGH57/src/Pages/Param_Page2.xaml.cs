@@ -47,33 +47,33 @@ namespace Norremex.GH57.Pages
 
         private void Slider_UserValueChanged(object sender, RoutedEventArgs e)
         {
-            Slider nameSlider = (Slider)sender;
+            Slider slider = (Slider)sender;
             // An unmatched or renamed control name makes Enum.Parse throw ArgumentException.
-            Param sliderID = (Param)Enum.Parse(typeof(Param), nameSlider.Name);
+            Param param = (Param)Enum.Parse(typeof(Param), slider.Name);
 
             // Log
-            Log.ToConsole(LogMsgType.Outgoing, "Slider_UserValueChanged " + nameSlider.Name + " : " + nameSlider.Value);
+            Log.ToConsole(LogMsgType.Outgoing, "Slider_UserValueChanged " + slider.Name + " : " + slider.Value);
 
             // request update paramValue
             if ((Global.commProcess == null) || (!Global.Config.OnConnected))
                 return;
-            Global.commProcess.UpdateParamData(sliderID);
+            Global.commProcess.UpdateParamData(param);
         }
 
         private void ToggleButton_Click(object sender, RoutedEventArgs e)
         {
             // click event launch
-            ToggleButton nameSlider = (ToggleButton)(sender);
+            ToggleButton toggleButton = (ToggleButton)(sender);
             // Same naming rule as the sliders: the button's name must be a Param member.
-            Param sliderID = (Param)Enum.Parse(typeof(Param), nameSlider.Name);
+            Param param = (Param)Enum.Parse(typeof(Param), toggleButton.Name);
 
             // Log
-            Log.ToConsole(LogMsgType.Outgoing, "ToggleButton_Click " + nameSlider.Name + " : " + nameSlider.IsChecked + " " + Global.Informations.GetParamDataProperty(sliderID).UIValue);
+            Log.ToConsole(LogMsgType.Outgoing, "ToggleButton_Click " + toggleButton.Name + " : " + toggleButton.IsChecked + " " + Global.Informations.GetParamDataProperty(param).UIValue);
 
             // request update paramValue
             if ((Global.commProcess == null) || (!Global.Config.OnConnected))
                 return;
-            Global.commProcess.UpdateParamData(sliderID);
+            Global.commProcess.UpdateParamData(param);
         }
 
 

@@ -67,10 +67,10 @@ namespace Norremex.GH57.Pages
 
         private void ListBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            System.Windows.Controls.ListBox item = (System.Windows.Controls.ListBox)sender;
+            System.Windows.Controls.ListBox listBox = (System.Windows.Controls.ListBox)sender;
             // Enum.Parse throws ArgumentException unless the ListBox's x:Name matches a
             // Struct.Setup member exactly, and it runs before the connection check.
-            Norremex.GH57.Struct.Setup data = (Norremex.GH57.Struct.Setup)System.Enum.Parse(typeof(Norremex.GH57.Struct.Setup), item.Name);
+            Norremex.GH57.Struct.Setup setup = (Norremex.GH57.Struct.Setup)System.Enum.Parse(typeof(Norremex.GH57.Struct.Setup), listBox.Name);
 
             // 未接続時は処理を行わない
             if (Global.commProcess == null || !Global.Config.OnConnected)
@@ -79,16 +79,16 @@ namespace Norremex.GH57.Pages
             }
 
             // 未初期化時（UIと同期していない状態）は処理を行わない
-            if ((float)item.SelectedValue != Global.Informations.GetSetupDataProperty(data).UIValue)
+            if ((float)listBox.SelectedValue != Global.Informations.GetSetupDataProperty(setup).UIValue)
             {
                 return;
             }
 
 
-            Log.ToConsole(LogMsgType.Outgoing, "ListBox_SelectionChanged " + item.Name + " : " + item.SelectedValue);
+            Log.ToConsole(LogMsgType.Outgoing, "ListBox_SelectionChanged " + listBox.Name + " : " + listBox.SelectedValue);
 
             // 設定値を送信
-            Global.commProcess.UpdateSetupData(data);
+            Global.commProcess.UpdateSetupData(setup);
         }
     }
 }

@@ -27,17 +27,17 @@ namespace Norremex.GH57.Pages
         }
         private void ListBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            var item = (System.Windows.Controls.ListBox)sender;
+            var listBox = (System.Windows.Controls.ListBox)sender;
             // The control's Name must match a Setup member exactly, or Enum.Parse throws.
-            var setup = (Norremex.GH57.Struct.Setup)Enum.Parse(typeof(Norremex.GH57.Struct.Setup), item.Name);
+            var setup = (Norremex.GH57.Struct.Setup)Enum.Parse(typeof(Norremex.GH57.Struct.Setup), listBox.Name);
 
             // Without a comm process or a live connection, nothing is sent to the device.
             if (Global.commProcess == null || !Global.Config.OnConnected)
                 return;
-            if ((float)item.SelectedValue != Global.Informations.GetSetupDataProperty(setup).UIValue)
+            if ((float)listBox.SelectedValue != Global.Informations.GetSetupDataProperty(setup).UIValue)
                 return;
 
-            Log.ToConsole(LogMsgType.Outgoing, "ListBox_SelectionChanged " + item.Name + " : " + item.SelectedValue);
+            Log.ToConsole(LogMsgType.Outgoing, "ListBox_SelectionChanged " + listBox.Name + " : " + listBox.SelectedValue);
 
             Global.commProcess.UpdateSetupData(setup);
         }

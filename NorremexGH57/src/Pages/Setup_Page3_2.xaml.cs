@@ -31,8 +31,8 @@ namespace Norremex.GH57.Pages
 
         private void ListBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            ListBox nameSlider = (ListBox)sender;
-            Setup sliderID = (Setup)Enum.Parse(typeof(Setup), nameSlider.Name);
+            ListBox listBox = (ListBox)sender;
+            Setup setup = (Setup)Enum.Parse(typeof(Setup), listBox.Name);
 
             // Offline changes stay local and are not logged.
             if ((Global.commProcess == null) || (!Global.Config.OnConnected)) return;
@@ -40,12 +40,12 @@ namespace Norremex.GH57.Pages
 
             // Sends only when the selection equals the stored UIValue. A SelectedValue that is not
             // a boxed float makes the cast throw.
-            if ((float)(nameSlider.SelectedValue) != Global.Informations.GetSetupDataProperty(sliderID).UIValue) return;
+            if ((float)(listBox.SelectedValue) != Global.Informations.GetSetupDataProperty(setup).UIValue) return;
 
             // Log
-            Log.ToConsole(LogMsgType.Outgoing, "ListBox_SelectionChanged " + nameSlider.Name + " : " + nameSlider.SelectedValue);
+            Log.ToConsole(LogMsgType.Outgoing, "ListBox_SelectionChanged " + listBox.Name + " : " + listBox.SelectedValue);
 
-            Global.commProcess.UpdateSetupData(sliderID);
+            Global.commProcess.UpdateSetupData(setup);
 
         }
     }

@@ -22,17 +22,17 @@ namespace Norremex.GH57.Pages
 
         private void ListBox_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
-            ListBox LB = (ListBox)sender;
+            ListBox listBox = (ListBox)sender;
             // The list's x:Name must match a Setup member, or Enum.Parse throws ArgumentException.
-            Norremex.GH57.Struct.Setup Name = (Norremex.GH57.Struct.Setup)Enum.Parse(typeof(Norremex.GH57.Struct.Setup), LB.Name);
+            Norremex.GH57.Struct.Setup setup = (Norremex.GH57.Struct.Setup)Enum.Parse(typeof(Norremex.GH57.Struct.Setup), listBox.Name);
 
             // The cast after this check expects SelectedValue to be a boxed float. A null or any
             // other type throws.
             if (Global.commProcess == null || (!Global.Config.OnConnected)) { return; }
             // when one item in a listbox have been selected, the other listboxs will send data to MC according to data from MC.
-            if ((float)LB.SelectedValue != Global.Informations.GetSetupDataProperty(Name).UIValue) { return; }
-            Log.ToConsole(LogMsgType.Outgoing, "ListBox_SelectionChanged " + LB.Name + " : " + LB.SelectedValue);
-            Global.commProcess.UpdateSetupData(Name);
+            if ((float)listBox.SelectedValue != Global.Informations.GetSetupDataProperty(setup).UIValue) { return; }
+            Log.ToConsole(LogMsgType.Outgoing, "ListBox_SelectionChanged " + listBox.Name + " : " + listBox.SelectedValue);
+            Global.commProcess.UpdateSetupData(setup);
         }
 
     }

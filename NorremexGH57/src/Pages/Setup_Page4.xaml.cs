@@ -57,15 +57,15 @@ namespace Norremex.GH57.Pages
 
         private void Slider_UserValueChanged(object sender, RoutedEventArgs e)
         {
-            Slider LB = (Slider)sender;
+            Slider slider = (Slider)sender;
             // Parsing runs before the connection check, so a name that matches no Setup member
             // makes Enum.Parse throw ArgumentException even while disconnected.
-            Norremex.GH57.Struct.Setup Name = (Norremex.GH57.Struct.Setup)Enum.Parse(typeof(Norremex.GH57.Struct.Setup), LB.Name);
+            Norremex.GH57.Struct.Setup setup = (Norremex.GH57.Struct.Setup)Enum.Parse(typeof(Norremex.GH57.Struct.Setup), slider.Name);
 
             // Without a live connection the change stays local and nothing is sent.
             if (Global.commProcess == null || (!Global.Config.OnConnected)) { return; }
-            Log.ToConsole(LogMsgType.Outgoing, "Slider_UserValueChanged " + LB.Name + " : " + LB.Value);
-            Global.commProcess.UpdateSetupData(Name);
+            Log.ToConsole(LogMsgType.Outgoing, "Slider_UserValueChanged " + slider.Name + " : " + slider.Value);
+            Global.commProcess.UpdateSetupData(setup);
         }
 
         private void btnServo_Click(object sender, RoutedEventArgs e)

@@ -99,15 +99,15 @@ namespace Norremex.GH57.Pages
 
           private void Slider_UserValueChanged(object sender, RoutedEventArgs e)
           {
-              System.Windows.Controls.Slider s = (System.Windows.Controls.Slider)sender;
+              System.Windows.Controls.Slider slider = (System.Windows.Controls.Slider)sender;
 
               // The slider's x:Name must match a Setup member.
-              Setup p = (Setup)Enum.Parse(typeof(Setup), s.Name);
+              Setup setup = (Setup)Enum.Parse(typeof(Setup), slider.Name);
              if (Global.commProcess != null && Global.Config.OnConnected)
               {
 
-                  Log.ToConsole(LogMsgType.Outgoing, "Slider_UserValueChanged " + s.Name + " : " + s.Value);
-                  Global.commProcess.UpdateSetupData(p);
+                  Log.ToConsole(LogMsgType.Outgoing, "Slider_UserValueChanged " + slider.Name + " : " + slider.Value);
+                  Global.commProcess.UpdateSetupData(setup);
 
               }
           }

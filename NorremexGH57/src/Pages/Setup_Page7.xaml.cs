@@ -49,9 +49,9 @@ namespace Norremex.GH57.Pages
 
         private void ListBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            ListBox nameSlider = (ListBox)sender;
+            ListBox listBox = (ListBox)sender;
             // An unmatched control name makes Enum.Parse throw ArgumentException.
-            Setup sliderID = (Setup)Enum.Parse(typeof(Setup), nameSlider.Name);
+            Setup setup = (Setup)Enum.Parse(typeof(Setup), listBox.Name);
 
 
             // request update setValue
@@ -59,12 +59,12 @@ namespace Norremex.GH57.Pages
 
             // Only a selection equal to the stored UIValue is sent. SelectedValue must be a boxed
             // float, or the cast throws InvalidCastException.
-            if ((float)(nameSlider.SelectedValue) != Global.Informations.GetSetupDataProperty(sliderID).UIValue) return;
+            if ((float)(listBox.SelectedValue) != Global.Informations.GetSetupDataProperty(setup).UIValue) return;
 
             // Log
-            Log.ToConsole(LogMsgType.Outgoing, "ListBox_SelectionChanged " + nameSlider.Name + " : " + nameSlider.SelectedValue);
+            Log.ToConsole(LogMsgType.Outgoing, "ListBox_SelectionChanged " + listBox.Name + " : " + listBox.SelectedValue);
 
-            Global.commProcess.UpdateSetupData(sliderID);
+            Global.commProcess.UpdateSetupData(setup);
         }
 
     }
