@@ -39,26 +39,26 @@ namespace Norremex.GH57.Pages
             Global.setBinding(Runup_Speed_Limit,
              Slider.IsEnabledProperty,
               Global.Informations.GetParamDataProperty(Param.Runup_Speed_Enabled), "UIValue");
-            // The same MultiBinding m drives both the Aux2_0 flag and Swash_Gain's enabled state,
-            // so a change to m changes both.
-            MultiBinding m = new MultiBinding() { Mode = System.Windows.Data.BindingMode.OneWay, Converter = new ORConverter() };
-            m.Bindings.Add(new Binding("UIValue") { Source = Global.Informations.GetParamDataProperty(Param.F3C_Flag), Mode = System.Windows.Data.BindingMode.OneWay, Converter = new ComparedConverter(0, true, false, 0) });
-            m.Bindings.Add(new Binding("UIValue") { Source = Global.Informations.GetRadioProperty(Radio.Aux2), Mode = System.Windows.Data.BindingMode.OneWay, Converter = new ComparedConverter(true, false, 20.0) });
-            Aux2_0.SetBinding(Norremex.Controls.FlagLabel.OnSettedProperty, m);
+            // The same MultiBinding swashGainInUse drives both the Aux2_0 flag and Swash_Gain's
+            // enabled state, so a change to it changes both.
+            MultiBinding swashGainInUse = new MultiBinding() { Mode = System.Windows.Data.BindingMode.OneWay, Converter = new ORConverter() };
+            swashGainInUse.Bindings.Add(new Binding("UIValue") { Source = Global.Informations.GetParamDataProperty(Param.F3C_Flag), Mode = System.Windows.Data.BindingMode.OneWay, Converter = new ComparedConverter(0, true, false, 0) });
+            swashGainInUse.Bindings.Add(new Binding("UIValue") { Source = Global.Informations.GetRadioProperty(Radio.Aux2), Mode = System.Windows.Data.BindingMode.OneWay, Converter = new ComparedConverter(true, false, 20.0) });
+            Aux2_0.SetBinding(Norremex.Controls.FlagLabel.OnSettedProperty, swashGainInUse);
             
-            Swash_Gain.SetBinding(Slider.IsEnabledProperty, m);
+            Swash_Gain.SetBinding(Slider.IsEnabledProperty, swashGainInUse);
 
-            MultiBinding m2 = new MultiBinding() { Mode = System.Windows.Data.BindingMode.OneWay, Converter = new ANDConverter() };
-            m2.Bindings.Add(new Binding("UIValue") { Source = Global.Informations.GetParamDataProperty(Param.F3C_Flag), Mode = System.Windows.Data.BindingMode.OneWay, Converter = new ComparedConverter(1, true, false, 1) });
-            m2.Bindings.Add(new Binding("UIValue") { Source = Global.Informations.GetRadioProperty(Radio.Aux2), Mode = System.Windows.Data.BindingMode.OneWay, Converter = new ComparedConverter(21, true, false) });
-            Aux2_1.SetBinding(Norremex.Controls.FlagLabel.OnSettedProperty, m2);
+            MultiBinding f3cGainInUse = new MultiBinding() { Mode = System.Windows.Data.BindingMode.OneWay, Converter = new ANDConverter() };
+            f3cGainInUse.Bindings.Add(new Binding("UIValue") { Source = Global.Informations.GetParamDataProperty(Param.F3C_Flag), Mode = System.Windows.Data.BindingMode.OneWay, Converter = new ComparedConverter(1, true, false, 1) });
+            f3cGainInUse.Bindings.Add(new Binding("UIValue") { Source = Global.Informations.GetRadioProperty(Radio.Aux2), Mode = System.Windows.Data.BindingMode.OneWay, Converter = new ComparedConverter(21, true, false) });
+            Aux2_1.SetBinding(Norremex.Controls.FlagLabel.OnSettedProperty, f3cGainInUse);
 
             Global.setBinding(F3C_Gain,
              Slider.IsEnabledProperty,
               Global.Informations.GetParamDataProperty(Param.F3C_Flag), "UIValue");
-            // F3C_Gain's enabled state follows m2, which combines F3C_Flag and the Aux2 channel
-            // through ANDConverter.
-            F3C_Gain.SetBinding(Slider.IsEnabledProperty, m2);
+            // F3C_Gain's enabled state follows f3cGainInUse, which combines F3C_Flag and the Aux2
+            // channel through ANDConverter.
+            F3C_Gain.SetBinding(Slider.IsEnabledProperty, f3cGainInUse);
 
              // Locked is read only once, at construction. When it is set, the whole panel is
              // enabled only while Config.OnConnected is true.
