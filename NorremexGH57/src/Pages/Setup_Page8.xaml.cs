@@ -147,7 +147,7 @@ namespace Norremex.GH57.Pages
             if (Global.commProcess == null || !Global.Config.OnConnected) return;
             // Offline edits are not written to the stored setting, so the box and the setting can
             // differ until the next connection.
-            Global.Informations.GetSetupDataProperty(s).UIValue = (float)(float)Change.Value;
+            Global.Informations.GetSetupDataProperty(s).UIValue = (float)Change.Value;
             Log.ToConsole(LogMsgType.Outgoing, "NumericBox_LostFocus " + Change.Name + " : " + Change.Value + " " + Global.Informations.GetSetupDataProperty(s).UIValue);
             Global.commProcess.UpdateSetupData(s);
         }
@@ -160,13 +160,13 @@ namespace Norremex.GH57.Pages
                 // Both values must be exactly float and UInt16, otherwise this logs and shows 0,
                 // for example before a source resolves.
                 if (!((values[0] is float && values[1] is UInt16))) { Log.ToConsole(LogMsgType.Error, "Norremex.GH57.Pages.SetupPage8.EngineRPMConverter: Error values type"); return 0; }
-                float a = (float)values[0];
-                UInt16 b = (UInt16)values[1];
+                float governorMode = (float)values[0];
+                UInt16 aux1 = (UInt16)values[1];
                 // Mode 0, or Aux1 below 1024, shows 0 RPM.
-                if (a == 0 || b < 1024) return 0;
+                if (governorMode == 0 || aux1 < 1024) return 0;
                 // RPM is 10000 + 12.5 per step above 1024, truncated. For example, 1104 gives
                 // 10000 + 1000 = 11000. The largest UInt16 gives 816387, which still fits in int.
-                return (decimal)((int)(12.5 * (b - 1024)) + 10000);
+                return (decimal)((int)(12.5 * (aux1 - 1024)) + 10000);
             }
             public object[] ConvertBack(object value, System.Type[] targetTypes, object parameter, System.Globalization.CultureInfo culture)
             {
@@ -179,14 +179,14 @@ namespace Norremex.GH57.Pages
             {
                 // The third value is the Gear_Ratio box's decimal Value.
                 if (!((values[0] is float && values[1] is UInt16 && values[2] is decimal))) { Log.ToConsole(LogMsgType.Error, "Norremex.GH57.Pages.SetupPage8.BladeRPMConverter: Error values type"); return 0; }
-                float a = (float)values[0];
-                UInt16 b = (UInt16)values[1];
-                decimal c = (decimal)values[2];
-                if (a == 0 || b < 1024) return 0;
+                float governorMode = (float)values[0];
+                UInt16 aux1 = (UInt16)values[1];
+                decimal gearRatio = (decimal)values[2];
+                if (governorMode == 0 || aux1 < 1024) return 0;
                 // Blade RPM is the untruncated engine figure divided by the gear ratio, then
                 // truncated. For example, 1104 with ratio 8.5 gives 11000 / 8.5 = 1294.1, shown as
                 // 1294.
-                return (decimal)((int)((12.5 * (b - 1024) + 10000) / (double)c));
+                return (decimal)((int)((12.5 * (aux1 - 1024) + 10000) / (double)gearRatio));
             }
             public object[] ConvertBack(object value, System.Type[] targetTypes, object parameter, System.Globalization.CultureInfo culture)
             {
