@@ -53,35 +53,33 @@ namespace Norremex
 			/*
 			 * Combine
 			 */
-			Byte[] EncryptedData = new Byte[LengthArray.Length + Data.Length + SHA1CodeArray.Length];
+			Byte[] FileData = new Byte[LengthArray.Length + Data.Length + SHA1CodeArray.Length];
 			// Layout example: 10 data bytes give 4 + 10 + 20 = 34 bytes out.
-			Array.Copy(LengthArray, 0, EncryptedData, 0, 4);
-			Array.Copy(Data, 0, EncryptedData, 4, Data.Length);
-			Array.Copy(SHA1CodeArray, 0, EncryptedData, Data.Length + 4, SHA1CodeArray.Length);
+			Array.Copy(LengthArray, 0, FileData, 0, 4);
+			Array.Copy(Data, 0, FileData, 4, Data.Length);
+			Array.Copy(SHA1CodeArray, 0, FileData, Data.Length + 4, SHA1CodeArray.Length);
 
-			return EncryptedData;
+			return FileData;
 		}
-		private static Byte[] Decode(Byte[] EncryptedData)
+		private static Byte[] Decode(Byte[] FileData)
 		{
-			if (EncryptedData == null || EncryptedData.Length < 4)
+			if (FileData == null || FileData.Length < 4)
 				return null;
 
-			Byte[] LengthArray = new Byte[4];
-			Array.Copy(EncryptedData, 0, LengthArray, 0, 4);
-			Int32 Lenth = BitConverter.ToInt32(LengthArray, 0);
+			Int32 DataLength = BitConverter.ToInt32(FileData, 0);
 
 			// Rejects negative lengths and lengths running past the buffer, so the copies below
 			// stay in range.
-			if (Lenth < 0 || Lenth > EncryptedData.Length - 4)
+			if (DataLength < 0 || DataLength > FileData.Length - 4)
 				return null;
 
-			Byte[] Data = new Byte[Lenth];
-			Array.Copy(EncryptedData, 4, Data, 0, Lenth);
+			Byte[] Data = new Byte[DataLength];
+			Array.Copy(FileData, 4, Data, 0, DataLength);
 
 			// Whatever follows the data is taken as the hash. If it is not 20 bytes long, for
 			// example a bare 4-byte file with length 0, the length check below returns null.
-			Byte[] ReceivedSHA1Code = new Byte[EncryptedData.Length - Lenth - 4];
-			Array.Copy(EncryptedData, Data.Length + 4, ReceivedSHA1Code, 0, ReceivedSHA1Code.Length);
+			Byte[] ReceivedSHA1Code = new Byte[FileData.Length - DataLength - 4];
+			Array.Copy(FileData, Data.Length + 4, ReceivedSHA1Code, 0, ReceivedSHA1Code.Length);
 
 			Byte[] SealedData = new Byte[Data.Length + 1];
 			Array.Copy(Data, 0, SealedData, 0, Data.Length);
@@ -127,9 +125,9 @@ namespace Norremex
 			return Encode(bytedatas);
 		}
 
-		public static FileRecoveryState RecoverDatas(DataType dataType, Byte[] EncryptedData)
+		public static FileRecoveryState RecoverDatas(DataType dataType, Byte[] FileData)
 		{
-			Byte[] Datas = Decode(EncryptedData);
+			Byte[] Datas = Decode(FileData);
 			// Shorter than four bytes means there is no full header to check.
 			if (Datas == null || Datas.Length < 4) return FileRecoveryState.FileFormatFailed;
 
