@@ -58,7 +58,7 @@ namespace Norremex.GH57.Struct
                 if (this.value == 0) return 0;
                 // Integer division truncates: raw 1021 with zoom 2 and offset 1000 reads as 10. A
                 // zoom of 0 throws DivideByZeroException.
-                return (int)((this.value - this.offset) / this.zoom);
+                return (this.value - this.offset) / this.zoom;
             }
         }
 
@@ -66,7 +66,7 @@ namespace Norremex.GH57.Struct
         {
             get
             {
-                return (int)(((zoom >= 0) ? maxValue : minValue) - this.offset) / this.zoom;
+                return (((zoom >= 0) ? maxValue : minValue) - this.offset) / this.zoom;
             }
         }
 
@@ -74,7 +74,7 @@ namespace Norremex.GH57.Struct
         {
             get
             {
-                return (int)(((zoom >= 0) ? minValue : maxValue) - this.offset) / this.zoom;
+                return (((zoom >= 0) ? minValue : maxValue) - this.offset) / this.zoom;
             }
         }
 
