@@ -23,13 +23,13 @@ namespace Norremex.GH57.Pages
 
             Global.setSetupListBox(this.Receiver_Type);
             Global.setSetupListBox(this.Fail_Safe_Mode);
-            Global.setBinding(this.ReceiverType2, ComboBox.SelectedValueProperty, Global.Informations.GetSetupDataProperty(global::Norremex.GH57.Struct.Setup.ReceiverType2), "UIValue");
+            Global.setBinding(this.ReceiverType2, ComboBox.SelectedValueProperty, Global.Informations.GetSetupDataProperty(Setup.ReceiverType2), "UIValue");
 
             // Receiver_Type's UIValue drives the panel's visibility through ComparedConverter;
             // OneWay, so the panel never writes the value back.
             Binding binding = new Binding("UIValue")
                             {
-                                Source = Global.Informations.GetSetupDataProperty(global::Norremex.GH57.Struct.Setup.Receiver_Type),
+                                Source = Global.Informations.GetSetupDataProperty(Setup.Receiver_Type),
                                 Mode = BindingMode.OneWay,
                                 Converter =
                                     new ComparedConverter(2, Visibility.Visible, Visibility.Hidden, 3)
